@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Data.Odbc;
 using System.IO;
 using Xunit;
 
@@ -9,7 +11,7 @@ namespace TaskService.Tests
 		[Fact]
 		public void FileSourceGivesActiveTasksOnly()
 		{
-			TaskLists.Write(TaskLists.Task("On", start: System.DateTime.Now), TaskLists.Task("Off", "I", start: System.DateTime.Now));
+			TaskLists.Write(TaskLists.Task("On", start: DateTime.Now), TaskLists.Task("Off", "I", start: DateTime.Now));
 			TaskManager manager = new TaskManager();
 			Assert.True(manager.LoadTaskConfig());
 			Assert.Equal(new[] { "On" }, manager.GetTasks().Keys);
@@ -19,9 +21,42 @@ namespace TaskService.Tests
 		}
 
 		[Fact]
+		public void DatabaseSourceGivesTheTaskListOfTheKeyRow()
+		{
+			string dataSource = Environment.GetEnvironmentVariable("TASKSERVICE_TEST_DB");
+			using (OdbcConnection connection = new OdbcConnection(dataSource))
+			using (OdbcCommand command = new OdbcCommand("INSERT INTO tasklists VALUES ('test', ?) ON CONFLICT (name) DO UPDATE SET config = EXCLUDED.config", connection))
+			{
+				command.Parameters.AddWithValue("config", "<Tasks>" + TaskLists.Task("FromTable", start: DateTime.Now) + "</Tasks>");
+				connection.Open();
+				command.ExecuteNonQuery();
+			}
+			TaskConfig config = TaskConfig.GetInstance();
+			config.SourceType = "Database";
+			config.DataSource = dataSource;
+			config.TableName = "tasklists";
+			config.KeyColumnName = "name";
+			config.SrcColumnName = "config";
+			try
+			{
+				config.KeyValue = "test";
+				TaskManager manager = new TaskManager();
+				Assert.True(manager.LoadTaskConfig());
+				Assert.Equal(new[] { "FromTable" }, manager.GetTasks().Keys);
+
+				config.KeyValue = "none";
+				Assert.False(new TaskManager().LoadTaskConfig());
+			}
+			finally
+			{
+				config.SourceType = "File";
+			}
+		}
+
+		[Fact]
 		public void RefreshKeepsReschedulesAndRemovesTasks()
 		{
-			System.DateTime start = System.DateTime.Now;
+			DateTime start = DateTime.Now;
 			TaskLists.Write(TaskLists.Task("Same", start: start), TaskLists.Task("Changed", start: start), TaskLists.Task("Dropped", start: start));
 			TaskManager manager = new TaskManager();
 			manager.LoadTaskConfig();

@@ -1,3 +1,4 @@
+using System.Data.Odbc;
 using System.IO;
 
 namespace RENRILIA.Lib.Data
@@ -13,12 +14,17 @@ namespace RENRILIA.Lib.Data
         private const string FILE_SOURCE = "File";
 
         /// <summary>
-        /// Source type (File).
+        /// Source type: Database.
+        /// </summary>
+        private const string DATABASE_SOURCE = "Database";
+
+        /// <summary>
+        /// Source type (File or Database).
         /// </summary>
         public string SourceType { get; set; }
 
         /// <summary>
-        /// Connection string of a database source.
+        /// ODBC connection string of a database source.
         /// </summary>
         public string DataSource { get; set; }
 
@@ -58,6 +64,17 @@ namespace RENRILIA.Lib.Data
             {
                 string file = System.IO.Path.Combine(Path, name);
                 return File.Exists(file) ? File.ReadAllText(file) : null;
+            }
+            if (SourceType == DATABASE_SOURCE)
+            {
+                using (OdbcConnection connection = new OdbcConnection(DataSource))
+                using (OdbcCommand command = new OdbcCommand(
+                    "SELECT " + SrcColumnName + " FROM " + TableName + " WHERE " + KeyColumnName + " = ?", connection))
+                {
+                    command.Parameters.AddWithValue("key", KeyValue);
+                    connection.Open();
+                    return command.ExecuteScalar();
+                }
             }
             return null;
         }
