@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Xml;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
