@@ -458,7 +458,7 @@ namespace TaskService
 			{
 				TimeSpan ts1 = dtStart.TimeOfDay;
 				TimeSpan ts2 = DateTime.Now.TimeOfDay;
-				if(ts1.Subtract(ts2).Seconds > 1) 
+				if(ts1.Subtract(ts2).TotalSeconds > 1) 
 				{
 					return false;
 				}
@@ -489,7 +489,7 @@ namespace TaskService
 			DateTime dtStart = DateTime.Parse(startDateTime, CultureInfo.CurrentCulture);
 			TimeSpan ts1 = dtStart.TimeOfDay;		
 			TimeSpan ts2 = DateTime.Now.TimeOfDay;
-			if(ts1.Subtract(ts2).Seconds > 1) 
+			if(ts1.Subtract(ts2).TotalSeconds > 1) 
 			{
 				return false;
 			}
@@ -530,7 +530,7 @@ namespace TaskService
 			DateTime dtStart = DateTime.Parse(startDateTime, CultureInfo.CurrentCulture);
 			TimeSpan ts1 = dtStart.TimeOfDay;		
 			TimeSpan ts2 = DateTime.Now.TimeOfDay;
-			if(ts1.Subtract(ts2).Seconds > 1) 
+			if(ts1.Subtract(ts2).TotalSeconds > 1) 
 			{
 				return false;
 			}
@@ -570,7 +570,7 @@ namespace TaskService
 				// week and day of month
 				DateTime dtNow = DateTime.Today;
 				int firstday = (int)new DateTime(dtNow.Year, dtNow.Month, 1).DayOfWeek;
-				int tWeek = (dtNow.Day+firstday)/7;
+				int tWeek = (dtNow.Day+firstday-1)/7;
 				if(this.MonthlyWeekOfMonth == null || this.MonthlyWeekOfMonth.Trim() == "")
 				{
 					throw new TaskServiceException("Week of Month can not be null.");

@@ -20,6 +20,7 @@ namespace TaskService.Tests
 			DateTime now = DateTime.Now;
 			Assert.True(Of(TaskLists.Task("T", start: now.AddDays(-2), minutes: "", days: "2")).IsScheduledTime());
 			Assert.False(Of(TaskLists.Task("T", start: now.AddDays(-1), minutes: "", days: "2")).IsScheduledTime());
+			Assert.False(Of(TaskLists.Task("T", start: now.AddDays(-1).AddSeconds(61), minutes: "", days: "1")).IsScheduledTime());
 			Assert.InRange(Of(TaskLists.Task("T", start: now.AddDays(-1).AddHours(1), minutes: "", days: "1")).GetIntervalTimes(), 3590000, 3601000);
 		}
 
@@ -31,6 +32,7 @@ namespace TaskService.Tests
 			string tomorrow = ((int)DateTime.Today.AddDays(1).DayOfWeek).ToString();
 			Assert.True(Of(TaskLists.Task("T", start: start, minutes: "", weeks: "1", weekDays: tomorrow + "," + today)).IsScheduledTime());
 			Assert.False(Of(TaskLists.Task("T", start: start, minutes: "", weeks: "1", weekDays: tomorrow)).IsScheduledTime());
+			Assert.False(Of(TaskLists.Task("T", start: start.AddSeconds(61), minutes: "", weeks: "1", weekDays: today)).IsScheduledTime());
 			Assert.False(Of(TaskLists.Task("T", start: start, minutes: "", weeks: "2", weekDays: today)).IsScheduledTime());
 		}
 
@@ -42,12 +44,13 @@ namespace TaskService.Tests
 			Assert.True(Of(TaskLists.Task("T", start: now, minutes: "", months: month, monthDays: now.Day.ToString())).IsScheduledTime());
 			Assert.False(Of(TaskLists.Task("T", start: now, minutes: "", months: otherMonth, monthDays: now.Day.ToString())).IsScheduledTime());
 			Assert.False(Of(TaskLists.Task("T", start: now, minutes: "", months: month, monthDays: now.AddDays(1).Day.ToString())).IsScheduledTime());
+			Assert.False(Of(TaskLists.Task("T", start: now.AddSeconds(61), minutes: "", months: month, monthDays: now.Day.ToString())).IsScheduledTime());
 
-			// The week of month counts the Saturdays from the 1st up to today.
+			// The week of month is the calendar row, from 0: a new row starts on each Sunday after the 1st.
 			int week = 0;
-			for (int day = 1; day <= now.Day; day++)
+			for (int day = 2; day <= now.Day; day++)
 			{
-				week += new DateTime(now.Year, now.Month, day).DayOfWeek == DayOfWeek.Saturday ? 1 : 0;
+				week += new DateTime(now.Year, now.Month, day).DayOfWeek == DayOfWeek.Sunday ? 1 : 0;
 			}
 			string weekDay = ((int)now.DayOfWeek).ToString();
 			Assert.True(Of(TaskLists.Task("T", start: now, minutes: "", months: month, weekOfMonth: week.ToString(), monthWeekDay: weekDay)).IsScheduledTime());

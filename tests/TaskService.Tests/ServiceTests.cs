@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.ServiceProcess;
 using System.Threading;
 using Xunit;
@@ -28,6 +29,25 @@ namespace TaskService.Tests
 			}
 			host.Halt();
 			Assert.True(File.Exists("started.mark"));
+		}
+
+		[Fact]
+		public void TaskWhoseProgramCanNotStartRunsAtItsNextTime()
+		{
+			File.Delete("again.mark");
+			File.Delete("again-sh");
+			string task = TaskLists.Task("Again", parameter: "-c \"echo run >> again.mark\"", start: DateTime.Now.AddMinutes(-1));
+			Task again = new Task(TaskLists.Node(task.Replace("/bin/sh", Path.GetFullPath("again-sh"))));
+			MethodInfo elapsed = typeof(Task).GetMethod("timer_Elapsed", BindingFlags.NonPublic | BindingFlags.Instance);
+			elapsed.Invoke(again, new object[] { null, null });
+			File.Copy("/bin/sh", "again-sh");
+			elapsed.Invoke(again, new object[] { null, null });
+			for (int i = 0; i < 20 && !File.Exists("again.mark"); i++)
+			{
+				Thread.Sleep(500);
+			}
+			again.Dispose();
+			Assert.True(File.Exists("again.mark"));
 		}
 
 		[Fact]

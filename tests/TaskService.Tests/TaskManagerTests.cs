@@ -57,21 +57,23 @@ namespace TaskService.Tests
 		public void RefreshKeepsReschedulesAndRemovesTasks()
 		{
 			DateTime start = DateTime.Now;
-			TaskLists.Write(TaskLists.Task("Same", start: start), TaskLists.Task("Changed", start: start), TaskLists.Task("Dropped", start: start));
+			TaskLists.Write(TaskLists.Task("Same", start: start), TaskLists.Task("Changed", start: start), TaskLists.Task("Dropped", start: start), TaskLists.Task("Paused", start: start));
 			TaskManager manager = new TaskManager();
 			manager.LoadTaskConfig();
 			Hashtable first = (Hashtable)manager.GetTasks().Clone();
 
-			TaskLists.Write(TaskLists.Task("Same", start: start), TaskLists.Task("Changed", parameter: "-c false", start: start));
+			TaskLists.Write(TaskLists.Task("Same", start: start), TaskLists.Task("Changed", parameter: "-c false", start: start),
+				TaskLists.Task("Paused", start: start).Replace("<Schedule status='A'>", "<Schedule status='I'>"));
 			manager.LoadTaskConfig();
 			Hashtable tasks = manager.GetTasks();
 
-			Assert.Equal(2, tasks.Count);
+			Assert.Equal(3, tasks.Count);
 			Assert.Same(first["Same"], tasks["Same"]);
 			Assert.Equal(TaskManager.KEEP_RUNNING, ((Task)tasks["Same"]).State);
 			Assert.Equal(TaskManager.NEW_TASK, ((Task)tasks["Changed"]).State);
 			Assert.Equal("-c false", ((Task)tasks["Changed"]).Parameter);
 			Assert.Equal(TaskManager.OLD_TASK, ((Task)first["Dropped"]).State);
+			Assert.Null(((Task)tasks["Paused"]).RunSchedule);
 		}
 	}
 }

@@ -66,6 +66,7 @@ namespace TaskService
                 this.FullPath = TaskConfig.GetInstance().GetCurrentPath() + path;
             }
             XmlNode node = taskNode.SelectSingleNode(".//Schedule");
+            this.schedule = null;
             if (node.Attributes.GetNamedItem("status").Value.ToUpper(System.Globalization.CultureInfo.CurrentCulture).Trim() == "A")//Active.
             {
                 this.schedule = new Schedule(node);
@@ -94,8 +95,16 @@ namespace TaskService
                 this.process.EnableRaisingEvents = true;
                 this.process.StartInfo.FileName = this.FullPath;
                 this.process.StartInfo.Arguments = this.Parameter;
-                this.process.Start();
-                LogManager.WriteDebugInfo("Task '" + this.name + "' is running from '" + this.FullPath + "' based on parameter '" + this.Parameter + "'.");
+                try
+                {
+                    this.process.Start();
+                    LogManager.WriteDebugInfo("Task '" + this.name + "' is running from '" + this.FullPath + "' based on parameter '" + this.Parameter + "'.");
+                }
+                catch (Exception ex)
+                {
+                    this.bProcessExited = true;
+                    LogManager.WriteErrorLog("Can not run task '" + this.name + "' from '" + this.FullPath + "': " + ex.Message);
+                }
             }
 
             double intervals = RunSchedule.GetIntervalTimes();
