@@ -104,11 +104,11 @@ namespace TaskService
 					foreach(string key in taskHash.Keys)
 					{
 						task = (Task)taskHash[key];
-						if(task.State == 0)
+						if(task.State == TaskManager.NEW_TASK)
 						{
 							task.Start();
 						}
-						task.State = 1;
+						task.State = TaskManager.OLD_TASK;
 					}
 				}
 				else

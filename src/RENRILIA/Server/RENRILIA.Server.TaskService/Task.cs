@@ -49,7 +49,7 @@ namespace TaskService
 
         private void Initial()
         {
-            this.state = 0;
+            this.state = TaskManager.NEW_TASK;
             this.ID = taskNode.SelectSingleNode(".//TaskID").InnerText;
             this.Name = taskNode.SelectSingleNode(".//TaskName").InnerText;
             this.Mode = taskNode.SelectSingleNode(".//TaskMode").InnerText;
