@@ -10,7 +10,7 @@ namespace TaskService
 	{
 		private bool bDaily, bWeekly, bMonthly;
 		private bool bDailyIntervalMinute, bDailyIntervalDay;
-		private bool bMonthylIntervalDay, bMonthlyIntervalWeek;
+		private bool bMonthlyIntervalDay, bMonthlyIntervalWeek;
 		private string startDateTime, endDateTime;
 		private string dailyIntervalMinutes, dailyIntervalDays;
 		private string weeklyIntervalWeeks, weeklyDayOfWeek;
@@ -148,11 +148,11 @@ namespace TaskService
 
 		public bool IsDayOfMonth
 		{
-			get{return this.bMonthylIntervalDay;}
+			get{return this.bMonthlyIntervalDay;}
 			set
 			{
-				this.bMonthylIntervalDay = value;
-				if(this.bMonthylIntervalDay == true)
+				this.bMonthlyIntervalDay = value;
+				if(this.bMonthlyIntervalDay == true)
 				{
 					this.IsWeekDayOfMonth = false;
 				}

@@ -46,11 +46,11 @@ namespace TaskService
         {
             string path = "";
             Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
-            foreach (Assembly ass in assemblies)
+            foreach (Assembly assembly in assemblies)
             {
-                if (ass.GetName().Name == "TaskService")
+                if (assembly.GetName().Name == "TaskService")
                 {
-                    path = ass.Location;
+                    path = assembly.Location;
                     break;
                 }
             }
